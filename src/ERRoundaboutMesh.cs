@@ -208,6 +208,8 @@ namespace EasyRoads3Dv3
                     oSegCombined.AddRange(connections[g].leftOuterSegments);
                     oSegUVCombined.Clear();
                     oSegUVCombined.AddRange(connections[g].leftOuterSegmentsUVs);
+                    connectionTempVecs.AddRange(oSegCombined);
+                    connectionTempUVs.AddRange(oSegUVCombined);
                     connectionVecInts.Add(vecCount + connectionTempVecs.Count - 1);
                     oSegCombined.Clear();
                     oSegCombined.AddRange(connections[g].rightOuterSegments);
@@ -215,6 +217,8 @@ namespace EasyRoads3Dv3
                     oSegUVCombined.Clear();
                     oSegUVCombined.AddRange(connections[g].rightOuterSegmentsUVs);
                     oSegUVCombined.Reverse();
+                    connectionTempVecs.AddRange(oSegCombined);
+                    connectionTempUVs.AddRange(oSegUVCombined);
                     connectionVecInts.Add(vecCount + connectionTempVecs.Count - oSegCombined.Count);
                     oSegCombined.Clear();
                     oSegCombined.AddRange(connections[g].innerRoundaboutPoints);
@@ -222,7 +226,23 @@ namespace EasyRoads3Dv3
                     oSegUVCombined.Clear();
                     oSegUVCombined.AddRange(connections[g].innerRoundaboutUVs);
                     oSegUVCombined.Reverse();
+                    connectionTempVecs.AddRange(oSegCombined);
+                    connectionTempUVs.AddRange(oSegUVCombined);
+                    List<Point> pointList = new List<Point>();
+                    foreach (Vector3 v in connectionTempVecs)
+                    {
+                        polyBounds.Add(new Vector2(v.x, v.z));
+                        pointList.Add(new Point(v.x, v.z, 0f));
+                    }
+                    // As in OOCQCCDOOQ.ODCDQQDDCO: x and z go back in place, and the order 1, 3, 2
+                    // reverses the triangulator's winding.
                     List<int> triTemp = new List<int>();
+                    foreach (Triangle tri in delaunay.Triangulate(pointList))
+                    {
+                        triTemp.Add(vecCount + delaunay.FindVertice(new Vector3(tri.Vertex1.x, tri.Vertex1.z, tri.Vertex1.y), connectionTempVecs));
+                        triTemp.Add(vecCount + delaunay.FindVertice(new Vector3(tri.Vertex3.x, tri.Vertex3.z, tri.Vertex3.y), connectionTempVecs));
+                        triTemp.Add(vecCount + delaunay.FindVertice(new Vector3(tri.Vertex2.x, tri.Vertex2.z, tri.Vertex2.y), connectionTempVecs));
+                    }
                     for (int i = 0; i < triTemp.Count; i += 3)
                     {
                         // check center of triangle is in roundabout
@@ -383,32 +403,32 @@ namespace EasyRoads3Dv3
                 // edge check
                 if (edges[i].start == p1 && edges[i].end == p2)
                 {
-                    if (!ERCrossingPrefabs.OODOOOODOO(vecs[p2], vecs[p1], vecs[p3]))
+                    if (!OQDDODQQCQ.OQCDCCOQQQ(vecs[p2], vecs[p1], vecs[p3]))
                         canBuild = false;
                 }
                 else if (edges[i].start == p2 && edges[i].end == p1)
                 {
-                    if (!ERCrossingPrefabs.OODOOOODOO(vecs[p1], vecs[p2], vecs[p3]))
+                    if (!OQDDODQQCQ.OQCDCCOQQQ(vecs[p1], vecs[p2], vecs[p3]))
                         canBuild = false;
                 }
                 if (edges[i].start == p1 && edges[i].end == p3)
                 {
-                    if (!ERCrossingPrefabs.OODOOOODOO(vecs[p3], vecs[p1], vecs[p2]))
+                    if (!OQDDODQQCQ.OQCDCCOQQQ(vecs[p3], vecs[p1], vecs[p2]))
                         canBuild = false;
                 }
                 else if (edges[i].start == p3 && edges[i].end == p1)
                 {
-                    if (!ERCrossingPrefabs.OODOOOODOO(vecs[p1], vecs[p3], vecs[p2]))
+                    if (!OQDDODQQCQ.OQCDCCOQQQ(vecs[p1], vecs[p3], vecs[p2]))
                         canBuild = false;
                 }
                 if (edges[i].start == p2 && edges[i].end == p3)
                 {
-                    if (!ERCrossingPrefabs.OODOOOODOO(vecs[p3], vecs[p2], vecs[p1]))
+                    if (!OQDDODQQCQ.OQCDCCOQQQ(vecs[p3], vecs[p2], vecs[p1]))
                         canBuild = false;
                 }
                 else if (edges[i].start == p3 && edges[i].end == p2)
                 {
-                    if (!ERCrossingPrefabs.OODOOOODOO(vecs[p2], vecs[p3], vecs[p1]))
+                    if (!OQDDODQQCQ.OQCDCCOQQQ(vecs[p2], vecs[p3], vecs[p1]))
                         canBuild = false;
                 }
             }

@@ -63,7 +63,7 @@ namespace EasyRoads3Dv3{
 				// gets triangles outside it. A triangle is kept only if its centroid lies inside
 				// the inset polygon.
 				mid = (somev3rightIndentVecs [tris [f] - currentIndentCount] + somev3rightIndentVecs [tris [f + 1] - currentIndentCount] + somev3rightIndentVecs [tris [f + 2] - currentIndentCount]) / 3;		
-				if (OQCDOOQCQQ.ODQDDCCOOD (xs.Count, somev2List, mid.x, mid.z)) {
+				if (ERRoundaboutMesh.PointInPolygon (xs.Count, somev2List, mid.x, mid.z)) {
 					tris2.Add (tris [f]);
 					tris2.Add (tris [f + 1]);
 					tris2.Add (tris [f + 2]);
@@ -396,7 +396,7 @@ namespace EasyRoads3Dv3{
 			// so the lists stay parallel.
 			for (int i=indentVecs.Count-1; i>=0; i--) {
 
-				Vector3 cp = OQDDODQQCQ.OQODDQQQDD(rightVec, baseVec, indentVecs[i]);
+				Vector3 cp = ERRoundaboutMesh.ClosestPointOnSegment(rightVec, baseVec, indentVecs[i]);
 				if (Vector3.Distance (cp, baseVec) < Vector3.Distance (rightVec, baseVec)) {
 					if (OQDDODQQCQ.OQCDCCOQQQ (rightVec, baseVec, indentVecs [i])) {
 						indentVecs.RemoveAt (i);

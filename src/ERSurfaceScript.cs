@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace EasyRoads3Dv3
+{
+    /// <summary>
+    /// Marks a crossing's surface object.
+    /// </summary>
+    public class ERSurfaceScript : MonoBehaviour
+    {
+    }
+}
