@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using EasyRoads3Dv3;
 using UnityEngine;
 
@@ -29,7 +30,7 @@ public static class Program
         }
         OOCQCCDOOQ.ODCDQQDDCO(scr, baseScript);
         Mesh surface = scr.surfaceObject.GetComponent<MeshFilter>().sharedMesh;
-        Console.WriteLine("surface: " + surface.vertices.Length + " vertices, " + surface.triangles.Length / 3 + " triangles, under " + scr.surfaceObject.transform.parent.name + ", material " + scr.surfaceObject.GetComponent<MeshRenderer>().sharedMaterial.name);
+        Console.WriteLine("surface: " + surface.vertices.Length + " vertices, " + surface.triangles.Length / 3 + " triangles (highest index " + surface.triangles.Max() + "), under " + scr.surfaceObject.transform.parent.name + ", material " + scr.surfaceObject.GetComponent<MeshRenderer>().sharedMaterial.name);
         foreach (ERCrossingElement element in scr.crossingElements)
             Console.WriteLine("  road: indent " + element.leftIndent + "/" + element.rightIndent + ", surrounding " + element.leftSurrounding + "/" + element.rightSurrounding);
 
@@ -53,7 +54,9 @@ public static class Program
         QDOQDSQOOQDDD corner = new QDOQDSQOOQDDD { curbDepth = 0.25f, sidewalkWidth1 = 2, outerCurb = true, sidewalkUVs = new List<float> { 0, 0.1f, 0.2f, 0.8f, 0.9f, 1 } };
         OCODDODQQO.ODQDOQOCOD(null, corner, sourceVecs, sourceUVs, sourceTris, ref vecs, ref uvs, ref triList, 0, 0, false);
         Console.WriteLine("corner piece: " + vecs.Count + " vertices, " + triList[0].Count / 3 + " triangles");
-        OCODDODQQO.OCOQDDDQCO(null, corner, sourceVecs, sourceUVs, sourceTris, ref vecs, ref uvs, ref triList, 0, 0, 1, false);
+        // At the road's end the soft edge takes each list's end index as its first entry.
+        List<List<int>> endTris = sourceTris.ConvertAll(t => new List<int> { t[1] });
+        OCODDODQQO.OCOQDDDQCO(null, corner, sourceVecs, sourceUVs, endTris, ref vecs, ref uvs, ref triList, 0, 0, 1, false);
         Console.WriteLine("with the end piece: " + vecs.Count + " vertices, " + triList[0].Count / 3 + " triangles");
 
         // A roundabout ring, clockwise seen from above: 13 cross-sections of three vertices (outer, middle,
