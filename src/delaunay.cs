@@ -38,7 +38,7 @@ namespace EasyRoads3Dv3
                 Point[] hidden;
                 while ((hidden = edges.Find(e => Orientation(e[0], e[1], p) <= 0)) != null)
                 {
-                    bad.RemoveAll(t => HoleOutline(new List<Triangle> { t }).Exists(e => e[0] == hidden[0] && e[1] == hidden[1]));
+                    bad.RemoveAll(t => Array.Exists(Edges(t), e => e[0] == hidden[0] && e[1] == hidden[1]));
                     edges = HoleOutline(bad);
                 }
                 tris.RemoveAll(bad.Contains);
@@ -56,7 +56,7 @@ namespace EasyRoads3Dv3
             List<Point[]> edges = new List<Point[]>();
             foreach (Triangle t in triangles)
             {
-                foreach (Point[] e in new[] { new[] { t.Vertex1, t.Vertex2 }, new[] { t.Vertex2, t.Vertex3 }, new[] { t.Vertex3, t.Vertex1 } })
+                foreach (Point[] e in Edges(t))
                 {
                     int shared = edges.FindIndex(o => o[0] == e[1] && o[1] == e[0]);
                     if (shared >= 0)
@@ -68,6 +68,12 @@ namespace EasyRoads3Dv3
             return edges;
         }
 
+        // The triangle's edges, each from one corner to the next.
+        static Point[][] Edges(Triangle t)
+        {
+            return new[] { new[] { t.Vertex1, t.Vertex2 }, new[] { t.Vertex2, t.Vertex3 }, new[] { t.Vertex3, t.Vertex1 } };
+        }
+
         // Positive when a, b and c run counter-clockwise.
         static double Orientation(Point a, Point b, Point c)
         {
@@ -77,9 +83,9 @@ namespace EasyRoads3Dv3
         // True when p lies strictly inside the circle through the corners of the counter-clockwise triangle t.
         static bool InCircumcircle(Triangle t, Point p)
         {
-            double ax = t.Vertex1.x - p.x, ay = t.Vertex1.y - p.y;
-            double bx = t.Vertex2.x - p.x, by = t.Vertex2.y - p.y;
-            double cx = t.Vertex3.x - p.x, cy = t.Vertex3.y - p.y;
+            double ax = (double)t.Vertex1.x - p.x, ay = (double)t.Vertex1.y - p.y;
+            double bx = (double)t.Vertex2.x - p.x, by = (double)t.Vertex2.y - p.y;
+            double cx = (double)t.Vertex3.x - p.x, cy = (double)t.Vertex3.y - p.y;
             return (ax * ax + ay * ay) * (bx * cy - cx * by) - (bx * bx + by * by) * (ax * cy - cx * ay) + (cx * cx + cy * cy) * (ax * by - bx * ay) > 0;
         }
 
