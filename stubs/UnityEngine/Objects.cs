@@ -76,10 +76,15 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
-        public Vector2[] uv = new Vector2[0];
-        public Vector4[] tangents = new Vector4[0];
-        public int[] triangles = new int[0];
+        public Vector3[] vertices;
+        public Vector2[] uv;
+        public Vector4[] tangents;
+        public int[] triangles;
+
+        public Mesh()
+        {
+            Clear();
+        }
 
         public void Clear()
         {
