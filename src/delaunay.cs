@@ -90,17 +90,22 @@ namespace EasyRoads3Dv3
         }
 
         /// <summary>
-        /// The index of the list entry nearest v.
+        /// The index of the list entry nearest v seen from above, in x and z, whatever its height.
         /// </summary>
         public static int FindVertice(Vector3 v, List<Vector3> list)
         {
             int nearest = 0;
             for (int i = 1; i < list.Count; i++)
             {
-                if (Vector3.Distance(v, list[i]) < Vector3.Distance(v, list[nearest]))
+                if (FlatDistance(v, list[i]) < FlatDistance(v, list[nearest]))
                     nearest = i;
             }
             return nearest;
+        }
+
+        static float FlatDistance(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x - b.x, 0, a.z - b.z).magnitude;
         }
     }
 }

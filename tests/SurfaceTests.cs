@@ -19,8 +19,9 @@ namespace EasyRoads3Dv3
             {
                 foreach (Vector3 p in quarter)
                 {
-                    // Each quarter turned a right angle clockwise from the last.
-                    outline.Add(road % 2 == 0 ? p * (road == 0 ? 1 : -1) : new Vector3(p.z, 0, -p.x) * (road == 1 ? 1 : -1));
+                    // Each quarter turned a right angle clockwise from the last, on a slope 20 up.
+                    Vector3 v = road % 2 == 0 ? p * (road == 0 ? 1 : -1) : new Vector3(p.z, 0, -p.x) * (road == 1 ? 1 : -1);
+                    outline.Add(new Vector3(v.x, 20 + 0.1f * v.x, v.z));
                     elements.Add(road);
                 }
                 types.AddRange(new[] { 2, 1, 0, 0 });
@@ -89,7 +90,9 @@ namespace EasyRoads3Dv3
             int[] tris = mesh.triangles;
             int n = scr.indentVecs.Count;
 
-            // The inner triangles cover the concave inset outline exactly: none outside, none missing.
+            // The inner triangles cover the concave inset outline exactly, on its own heights: none outside,
+            // none missing.
+            Assert.Equal(scr.indentVecs, mesh.vertices.Take(n));
             List<int> inner = new List<int>();
             for (int t = 0; t < tris.Length; t += 3)
             {
