@@ -1056,7 +1056,8 @@ namespace EasyRoads3Dv3
                 v3 = v1 + vectDir * corner.curbDepth;
                 newVecs.Add(v3);
                 newVecs.Add(v3);
-                uvs1 = OODCQDQQCC(v1, v3, uvRatio, v1.y, -1);
+                if (startEnd == 0) uvs1 = OODCQDQQCC(v1, v3, uvRatio, sourceUVs[0][0].y, -1);
+                else uvs1 = OODCQDQQCC(v1, v3, uvRatio, sourceUVs[0][sourceVecs[0].Count - 1].y, 1);
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             

@@ -163,16 +163,17 @@ namespace EasyRoads3Dv3
 
                 Assert.True(startLeft.vecs[16] == new Vector3(0, 0, -0.25f));
                 Assert.True(endLeft.vecs[16] == new Vector3(0, 0, 10.25f));
+                // V runs on past the lists' V at that end.
+                Assert.Equal(0.9f, startLeft.uvs[16].y, 4);
+                Assert.Equal(5.1f, endLeft.uvs[16].y, 4);
                 Assert.Equal(Winding(startLeft.triList[1], false, list), Winding(endRight.triList[1], false, list));
                 Assert.Equal(Winding(startLeft.triList[1], true, list), Winding(endLeft.triList[1], false, list));
                 Assert.Equal(Winding(startLeft.triList[1], true, list), Winding(startRight.triList[1], false, list));
             }
-            // The hard edge joins the lists' points at the end it builds, and V runs on past theirs.
+            // The hard edge joins the lists' points at the end it builds.
             Sidewalk hardEnd = EndPiece(0, 1, true), hardStart = EndPiece(0, 0, true);
             Assert.All(hardEnd.triList[1], i => Assert.True(i >= 16 || i % 2 == 1));
             Assert.All(hardStart.triList[1], i => Assert.True(i >= 16 || i % 2 == 0));
-            Assert.Equal(5.1f, hardEnd.uvs[16].y, 4);
-            Assert.Equal(0.9f, hardStart.uvs[16].y, 4);
         }
     }
 }
