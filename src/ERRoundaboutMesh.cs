@@ -35,7 +35,6 @@ namespace EasyRoads3Dv3
             int pCount = 3;
             int votiCount = 0;
             int offset = 1;
-            int baseCount = 0;
             for (int t = 0; t < mainCount - offset; t += offset)
             {
                 // is corner outer
@@ -61,20 +60,15 @@ namespace EasyRoads3Dv3
                         votiCount += 3 * 2;
                     }
                 }
-                // fullTris[baseCount + 3] and fullTris[baseCount + 4] below are read relative to
-                // this offset. Changing how many triangles a step adds shifts which indices they
-                // pick up.
-                baseCount = fullTris.Count - 3 * 2 * pCount;
-
                 // left corner
                 if (t == nextBreak)
                 {
-                    Vector3 vec1 = meshVecs[fullTris[baseCount + 3]];
+                    Vector3 vec1 = meshVecs[t * pCount];
                     // This is the matching vertex one cross-section further along the ring.
-                    Vector3 vec2 = meshVecs[fullTris[baseCount + 3] + pCount];
+                    Vector3 vec2 = meshVecs[t * pCount + pCount];
                     Vector3 vec3 = connections[connectionCount].leftOuterSegments[0];
-                    Vector2 uv1 = meshUVs[fullTris[baseCount + 3]];
-                    Vector2 uv2 = meshUVs[fullTris[baseCount + 3] + pCount];
+                    Vector2 uv1 = meshUVs[t * pCount];
+                    Vector2 uv2 = meshUVs[t * pCount + pCount];
                     // The new corner vertex gets its V by where it lies between the two ring
                     // vertices, so its texture follows the ring.
                     Vector2 uv3 = SetUV(vec1, vec2, vec3, uv1, uv2);
@@ -83,28 +77,28 @@ namespace EasyRoads3Dv3
                     cornerConnectionUVs.Add(uv3);
                     // Four indices are stored per corner vertex, and the fan below reads them in
                     // this order.
-                    indexConnect.Add(fullTris[baseCount + 3]);
-                    indexConnect.Add(fullTris[baseCount + 4]);
-                    indexConnect.Add(fullTris[baseCount + 3] + pCount);
-                    indexConnect.Add(fullTris[baseCount + 4] + pCount);
+                    indexConnect.Add(t * pCount);
+                    indexConnect.Add(t * pCount + 1);
+                    indexConnect.Add(t * pCount + pCount);
+                    indexConnect.Add(t * pCount + 1 + pCount);
                 }
 
                 // right corner
                 if (t == nextRightBreak - 1)
                 {
-                    Vector3 vec1 = meshVecs[fullTris[baseCount + 3]];
-                    Vector3 vec2 = meshVecs[fullTris[baseCount + 3] + pCount];
+                    Vector3 vec1 = meshVecs[t * pCount];
+                    Vector3 vec2 = meshVecs[t * pCount + pCount];
                     Vector3 vec3 = connections[connectionCount].rightOuterSegments[0];
-                    Vector2 uv1 = meshUVs[fullTris[baseCount + 3]];
-                    Vector2 uv2 = meshUVs[fullTris[baseCount + 3] + pCount];
+                    Vector2 uv1 = meshUVs[t * pCount];
+                    Vector2 uv2 = meshUVs[t * pCount + pCount];
                     Vector2 uv3 = SetUV(vec1, vec2, vec3, uv1, uv2);
 
                     cornerConnectionVecs.Add(vec3);
                     cornerConnectionUVs.Add(uv3);
-                    indexConnect.Add(fullTris[baseCount + 3]);
-                    indexConnect.Add(fullTris[baseCount + 4]);
-                    indexConnect.Add(fullTris[baseCount + 3] + pCount);
-                    indexConnect.Add(fullTris[baseCount + 4] + pCount);
+                    indexConnect.Add(t * pCount);
+                    indexConnect.Add(t * pCount + 1);
+                    indexConnect.Add(t * pCount + pCount);
+                    indexConnect.Add(t * pCount + 1 + pCount);
 
                     // The right corner ends a connection, so the next connection's break indices
                     // are loaded only here.

@@ -74,7 +74,8 @@ namespace EasyRoads3Dv3
         {
             Ring(out List<Vector3> mainLeftPoints, out List<Vector3> meshVecs, out List<Vector2> meshUVs);
             float ringArea = RingArea(meshVecs);
-            List<ERRoundaboutElement> roads = new List<ERRoundaboutElement> { SideRoad(meshVecs, 2, 5), SideRoad(meshVecs, 7, 10) };
+            // One gap starts at the first section, the other is two steps long.
+            List<ERRoundaboutElement> roads = new List<ERRoundaboutElement> { SideRoad(meshVecs, 0, 3), SideRoad(meshVecs, 7, 9) };
             List<int> tris = new List<int>();
 
             ERRoundaboutMesh.BuildCornerConnections(roads, mainLeftPoints, ref meshVecs, ref meshUVs, ref tris);
@@ -83,7 +84,7 @@ namespace EasyRoads3Dv3
             Assert.Equal(ringArea, Checks.AssertFacingUp(meshVecs, tris), 2);
             // The fans open on the ring's outer edge at the corners only: no triangle joins the two outer
             // vertices of a gap step any more.
-            foreach (int t in new[] { 2, 4, 7, 9 })
+            foreach (int t in new[] { 0, 2, 7, 8 })
             {
                 for (int f = 0; f < tris.Count; f += 3)
                 {
