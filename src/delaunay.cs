@@ -103,6 +103,7 @@ namespace EasyRoads3Dv3
             return nearest;
         }
 
+        // The distance from a to b seen from above.
         static float FlatDistance(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x - b.x, 0, a.z - b.z).magnitude;
