@@ -259,7 +259,7 @@ namespace EasyRoads3Dv3{
 					
 	                rightVec=lastVec;
 	                rightIndentVec4Surface=lastVec4surface;
-					OCDCQOODCC(ref indentVecs, ref baseVecs, rightIndentVec4Surface,rightVec);
+					OCDCQOODCC(ref indentVecs, ref baseVecs, ref doSurroundingTriangle, rightIndentVec4Surface,rightVec);
 
 					try {
 		                scr.crossingElements[scr.surfaceConnectionInt[i]].rightIndentV3=rightIndentVec4Surface;
@@ -346,20 +346,20 @@ namespace EasyRoads3Dv3{
 			Vector3 rightIndentDir=(rightVec-tmpRightVec).normalized;
 			rightIndentVec=rightVec+rightIndentDir*indent;
 			
-			// Equal absolute components mean the two directions are parallel or opposite, and no
+			// A zero cross product means the two directions are parallel or opposite, and no
 			// crossing point is computed.
-			if(Mathf.Abs(leftIndentDir.x)!=Mathf.Abs(rightIndentDir.x)  ||  Mathf.Abs(leftIndentDir.z)!=Mathf.Abs(rightIndentDir.z) ) {
+			if(leftIndentDir.x*rightIndentDir.z != leftIndentDir.z*rightIndentDir.x) {
 			
 				//just do it if the new right vector is not in contour
 				if(OQDDODQQCQ.OQCDCCOQQQ(rightIndentVec,rightVec,checkVec)){
 					//get cross point of the two lines
 					Vector3 cp=OQDDODQQCQ.OQCCQCQQCQ(rightVec, rightIndentVec, leftVec, leftIndentVec);
+	                float dist=Vector3.Distance(cp,leftVec);
 					
 					//just use one vector before and after the vector of the outer circle
 					leftVec=rightVec=cp;
 					
 			        //if new line is not as long as interval move cp points
-	                float dist=Vector3.Distance(cp,leftVec);
 	                if(dist < indent) {
 	                    Vector3 newdir=Vector3.Lerp(leftIndentDir,rightIndentDir,0.5f);
 	                    float ang1 = (Vector3.Angle(new Vector3(-leftIndentDir.z, 0, leftIndentDir.x), newdir));
@@ -389,11 +389,11 @@ namespace EasyRoads3Dv3{
 			}
 		}
 
-		public static void OCDCQOODCC (ref List<Vector3> indentVecs, ref List<Vector3> baseVecs, Vector3 rightVec, Vector3 baseVec) {
+		public static void OCDCQOODCC (ref List<Vector3> indentVecs, ref List<Vector3> baseVecs, ref List<bool> doSurroundingTriangle, Vector3 rightVec, Vector3 baseVec) {
 
 			// Walks back from the newest inset point, removing points that lie behind the new
-			// right point, and stops at the first one that does not. baseVecs is trimmed in step
-			// so the lists stay parallel.
+			// right point, and stops at the first one that does not. baseVecs and the ring flags
+			// are trimmed in step so the lists stay parallel.
 			for (int i=indentVecs.Count-1; i>=0; i--) {
 
 				Vector3 cp = ERRoundaboutMesh.ClosestPointOnSegment(rightVec, baseVec, indentVecs[i]);
@@ -401,6 +401,7 @@ namespace EasyRoads3Dv3{
 					if (OQDDODQQCQ.OQCDCCOQQQ (rightVec, baseVec, indentVecs [i])) {
 						indentVecs.RemoveAt (i);
 						baseVecs.RemoveAt (i);
+						doSurroundingTriangle.RemoveAt (i);
 					} else {
 						break;
 					}

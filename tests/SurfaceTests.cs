@@ -8,8 +8,9 @@ namespace EasyRoads3Dv3
     public class SurfaceTests
     {
         // A four-way crossing as the editor fills it: clockwise seen from above, road mouths 6 wide, at each
-        // mouth the point typed 2 first and the point typed 1 second, two points on each rounded corner.
-        static ERCrossingPrefabs FourWay()
+        // mouth the point typed 2 first and the point typed 1 second, two points on each rounded corner. The
+        // corner from road 0 to road 1 may be given instead.
+        static ERCrossingPrefabs FourWay(params Vector3[] firstCorner)
         {
             List<Vector3> outline = new List<Vector3>();
             List<int> types = new List<int>();
@@ -17,14 +18,15 @@ namespace EasyRoads3Dv3
             Vector3[] quarter = { new Vector3(-3, 0, 8), new Vector3(3, 0, 8), new Vector3(3.67f, 0, 5.5f), new Vector3(5.5f, 0, 3.67f) };
             for (int road = 0; road < 4; road++)
             {
-                foreach (Vector3 p in quarter)
+                Vector3[] points = road == 0 && firstCorner.Length > 0 ? quarter.Take(2).Concat(firstCorner).ToArray() : quarter;
+                foreach (Vector3 p in points)
                 {
                     // Each quarter turned a right angle clockwise from the last, on a slope 20 up.
                     Vector3 v = road % 2 == 0 ? p * (road == 0 ? 1 : -1) : new Vector3(p.z, 0, -p.x) * (road == 1 ? 1 : -1);
                     outline.Add(new Vector3(v.x, 20 + 0.1f * v.x, v.z));
                     elements.Add(road);
                 }
-                types.AddRange(new[] { 2, 1, 0, 0 });
+                types.AddRange(points.Select((p, i) => i < 2 ? 2 - i : 0));
             }
             return Crossing(outline, types, elements, 4);
         }
@@ -115,6 +117,22 @@ namespace EasyRoads3Dv3
         }
 
         [Fact]
+        public void RingStaysOpenAtEachRoadMouthWhenAnInsetPointIsDropped()
+        {
+            // The corner runs straight down at x = 7.5 and steps out to road 1's mouth at x = 8: the inset point of
+            // (7.5, 3.5) lies past that mouth's line and is dropped when the mouth is reached.
+            ERCrossingPrefabs scr = FourWay(new Vector3(7.5f, 0, 5), new Vector3(7.5f, 0, 3.5f));
+            int[] tris = scr.surfaceObject.GetComponent<MeshFilter>().sharedMesh.triangles;
+
+            Assert.Equal(15, scr.indentVecs.Count);
+            foreach (ERCrossingElement element in scr.crossingElements)
+            {
+                Assert.Equal(0, TrianglesWith(tris, element.rightSurrounding, element.leftSurrounding));
+                Assert.Equal(2, TrianglesWith(tris, element.leftIndent, element.leftIndent + 1));
+            }
+        }
+
+        [Fact]
         public void RebuildFindsTheSurfaceChildAndReplacesItsMesh()
         {
             ERCrossingPrefabs scr = FourWay();
@@ -142,6 +160,22 @@ namespace EasyRoads3Dv3
             Assert.Equal(first.leftIndent + 1, second.rightIndent);
             // The shared point lies outside the outline, past both mouths' edges.
             Assert.True(first.leftIndentV3.z > 8 && first.leftIndentV3.x > 3);
+            Mesh mesh = scr.surfaceObject.GetComponent<MeshFilter>().sharedMesh;
+            Checks.AssertFacingUp(mesh.vertices, mesh.triangles);
+        }
+
+        [Fact]
+        public void RoadMouthsALongerCornerApartKeepTheirOwnCornerPoints()
+        {
+            // As above, but road 1's mouth starts 2 from road 0's: the edges' crossing point lies 1.5 past road 0's
+            // corner, farther than the indent, so neither corner point is pushed out.
+            List<Vector3> outline = new List<Vector3> { new Vector3(-3, 0, 8), new Vector3(3, 0, 8), new Vector3(5, 0, 7.5f), new Vector3(9, 0, 3.5f), new Vector3(9, 0, -8), new Vector3(-8, 0, -8), new Vector3(-8, 0, 3.67f), new Vector3(-3.67f, 0, 5.5f) };
+            ERCrossingPrefabs scr = Crossing(outline, new List<int> { 2, 1, 2, 1, 0, 0, 0, 0 }, new List<int> { 0, 0, 1, 1, 0, 0, 0, 0 }, 2);
+
+            ERCrossingElement first = scr.crossingElements[0], second = scr.crossingElements[1];
+            Assert.True(first.leftIndentV3 == new Vector3(4, 0, 8));
+            Assert.True(second.rightIndentV3 == new Vector3(5 - Mathf.Sin(Mathf.PI / 4), 0, 7.5f + Mathf.Sin(Mathf.PI / 4)));
+            Assert.Equal(first.leftIndent + 1, second.rightIndent);
             Mesh mesh = scr.surfaceObject.GetComponent<MeshFilter>().sharedMesh;
             Checks.AssertFacingUp(mesh.vertices, mesh.triangles);
         }
