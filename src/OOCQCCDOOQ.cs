@@ -10,34 +10,27 @@ namespace EasyRoads3Dv3{
 
 		public static void ODCDQQDDCO(ERCrossingPrefabs scr, ERModularBase baseScript){
 			
-			List<Vector2> somev2List =  new List<Vector2> ();
-			List<Vector3> somev3rightIndentVecs =  new List<Vector3> ();
-			List<Vector3> somev3rightVecs =  new List<Vector3> ();
-			List<Vector3> somev3rightIndentVecs4Surface =  new List<Vector3> ();
+			List<Vector2> indentPolygon =  new List<Vector2> ();
+			List<Vector3> surfaceMeshVecs =  new List<Vector3> ();
+			List<Vector3> baseVecs =  new List<Vector3> ();
+			List<Vector3> indentVecs =  new List<Vector3> ();
 			List<bool> doSurroundingTriangle =  new List<bool> ();
 			int surfaceBlockCount = 0;
 			List<Point> pointList = new List<Point> ();
-			List<float> xs =  new List<float> ();
-			List<float> zs =  new List<float> ();
-			int currentIndentCount=0; 
-			
-			somev3rightIndentVecs4Surface.Clear ();
 			
 			// Fills the inset points, their base outline points and the ring flags as parallel
 			// lists, one entry per kept point at the same index.
-			OCOCCQCQDD (ref somev3rightIndentVecs4Surface, ref somev3rightVecs, ref doSurroundingTriangle, scr.surfaceVecs, scr.surfaceVecType, baseScript.minIndent, baseScript.minSurrounding, scr);
+			CreateIndentVecs (ref indentVecs, ref baseVecs, ref doSurroundingTriangle, scr.surfaceVecs, scr.surfaceVecType, baseScript.minIndent, baseScript.minSurrounding, scr);
 
-			scr.indentVecs = new List<Vector3>(somev3rightIndentVecs4Surface);
+			scr.indentVecs = new List<Vector3>(indentVecs);
 
-			for (int r = 0; r < somev3rightIndentVecs4Surface.Count; r++) {
-				Vector3 someIndentVec = somev3rightIndentVecs4Surface [r];
+			for (int r = 0; r < indentVecs.Count; r++) {
+				Vector3 indentVec = indentVecs [r];
 
-				somev3rightIndentVecs.Add (someIndentVec);
+				surfaceMeshVecs.Add (indentVec);
 				
-				pointList.Add (new Point (someIndentVec.x, someIndentVec.z, 0f));	
-				xs.Add (someIndentVec.x);
-				zs.Add (someIndentVec.z);
-				somev2List.Add (new Vector2 (someIndentVec.x, someIndentVec.z));
+				pointList.Add (new Point (indentVec.x, indentVec.z, 0f));	
+				indentPolygon.Add (new Vector2 (indentVec.x, indentVec.z));
 
 			}
 			
@@ -45,16 +38,16 @@ namespace EasyRoads3Dv3{
 			
 			//check each triangle if it lays in countour
 			List<int> tris = new List<int> ();
-			List<int> tris2 = new List<int> ();
+			List<int> surfaceTris = new List<int> ();
 			
 			for (int t = 0; t < trilist.Count; t++) {
 				// The triangulator was given points as (x, z, 0), so a vertex's .x and .y hold the
 				// world x and z. They are swapped back here so that FindVertice can match them
 				// against the inset points. Taking vertices in the order 1, 3, 2 reverses the
 				// triangulator's winding.
-				tris.Add (currentIndentCount + delaunay.FindVertice (new Vector3 (trilist [t].Vertex1.x, trilist [t].Vertex1.z, trilist [t].Vertex1.y), somev3rightIndentVecs));
-				tris.Add (currentIndentCount + delaunay.FindVertice (new Vector3 (trilist [t].Vertex3.x, trilist [t].Vertex3.z, trilist [t].Vertex3.y), somev3rightIndentVecs));
-				tris.Add (currentIndentCount + delaunay.FindVertice (new Vector3 (trilist [t].Vertex2.x, trilist [t].Vertex2.z, trilist [t].Vertex2.y), somev3rightIndentVecs));
+				tris.Add (delaunay.FindVertice (new Vector3 (trilist [t].Vertex1.x, trilist [t].Vertex1.z, trilist [t].Vertex1.y), surfaceMeshVecs));
+				tris.Add (delaunay.FindVertice (new Vector3 (trilist [t].Vertex3.x, trilist [t].Vertex3.z, trilist [t].Vertex3.y), surfaceMeshVecs));
+				tris.Add (delaunay.FindVertice (new Vector3 (trilist [t].Vertex2.x, trilist [t].Vertex2.z, trilist [t].Vertex2.y), surfaceMeshVecs));
 			}
 			
 			Vector3 mid;
@@ -62,11 +55,11 @@ namespace EasyRoads3Dv3{
 				// Delaunay covers the convex hull of the points, so a concave crossing outline
 				// gets triangles outside it. A triangle is kept only if its centroid lies inside
 				// the inset polygon.
-				mid = (somev3rightIndentVecs [tris [f] - currentIndentCount] + somev3rightIndentVecs [tris [f + 1] - currentIndentCount] + somev3rightIndentVecs [tris [f + 2] - currentIndentCount]) / 3;		
-				if (ERRoundaboutMesh.PointInPolygon (xs.Count, somev2List, mid.x, mid.z)) {
-					tris2.Add (tris [f]);
-					tris2.Add (tris [f + 1]);
-					tris2.Add (tris [f + 2]);
+				mid = (surfaceMeshVecs [tris [f]] + surfaceMeshVecs [tris [f + 1]] + surfaceMeshVecs [tris [f + 2]]) / 3;		
+				if (ERRoundaboutMesh.PointInPolygon (indentPolygon.Count, indentPolygon, mid.x, mid.z)) {
+					surfaceTris.Add (tris [f]);
+					surfaceTris.Add (tris [f + 1]);
+					surfaceTris.Add (tris [f + 2]);
 				}
 			}
 			
@@ -74,43 +67,40 @@ namespace EasyRoads3Dv3{
 			
 			scr.surfaceSurroundingInts.Clear ();
 			//calculate the surrounding points
-			surfaceBlockCount = somev3rightIndentVecs.Count;
+			surfaceBlockCount = surfaceMeshVecs.Count;
 			for (int l = 0; l < surfaceBlockCount; l++) {
 				
-				Vector3 tmpDir = (somev3rightIndentVecs [l] - somev3rightVecs[l]).normalized;
+				Vector3 tmpDir = (surfaceMeshVecs [l] - baseVecs[l]).normalized;
 				// Each outer ring point is appended after all inner points, so the ring point for
 				// inner index l is always at l + surfaceBlockCount. The later quad and
 				// crossing-element indexing depends on this layout.
-				somev3rightIndentVecs.Add (somev3rightIndentVecs [l] + tmpDir * baseScript.minSurrounding);
+				surfaceMeshVecs.Add (surfaceMeshVecs [l] + tmpDir * baseScript.minSurrounding);
 				scr.surfaceSurroundingInts. Add(surfaceBlockCount + l);
 				
 				
-				bool createSurroundMesh = true;
 				// Builds two triangles between inner edge l..l+1 and outer edge. An entry flagged
 				// false in doSurroundingTriangle (a road connection) leaves a gap in the ring for
 				// the road to join.
 				if (doSurroundingTriangle [l] && l < surfaceBlockCount - 1) {
-					tris2.Add (l);
-					tris2.Add (l + surfaceBlockCount);
-					tris2.Add (l + 1);
+					surfaceTris.Add (l);
+					surfaceTris.Add (l + surfaceBlockCount);
+					surfaceTris.Add (l + 1);
 					
-					tris2.Add (l + surfaceBlockCount);
-					tris2.Add (l + surfaceBlockCount + 1);
-					tris2.Add (l + 1);			
+					surfaceTris.Add (l + surfaceBlockCount);
+					surfaceTris.Add (l + surfaceBlockCount + 1);
+					surfaceTris.Add (l + 1);			
 
 				} else if (l == surfaceBlockCount - 1) {
 
 					// Closes the ring from the last point back to point 0 and its outer point at
 					// surfaceBlockCount. This happens whatever the last flag says.
-					if (createSurroundMesh) {
-						tris2.Add (l);
-						tris2.Add (l + surfaceBlockCount);
-						tris2.Add (0);
-						tris2.Add (l + surfaceBlockCount);
+					surfaceTris.Add (l);
+					surfaceTris.Add (l + surfaceBlockCount);
+					surfaceTris.Add (0);
+					surfaceTris.Add (l + surfaceBlockCount);
 		
-						tris2.Add (surfaceBlockCount);
-						tris2.Add (0);
-					}
+					surfaceTris.Add (surfaceBlockCount);
+					surfaceTris.Add (0);
 
 				}
 			}
@@ -121,10 +111,10 @@ namespace EasyRoads3Dv3{
 				// leftIndent/rightIndent are inner-point indices, so adding surfaceBlockCount
 				// gives the matching outer ring vertex.
 				scr.crossingElements[c].leftSurrounding = indentInt + surfaceBlockCount;
-				scr.crossingElements[c].leftSurroundingV3 = somev3rightIndentVecs[indentInt + surfaceBlockCount];
+				scr.crossingElements[c].leftSurroundingV3 = surfaceMeshVecs[indentInt + surfaceBlockCount];
 				indentInt = scr.crossingElements[c].rightIndent;
 				scr.crossingElements[c].rightSurrounding = indentInt + surfaceBlockCount;
-				scr.crossingElements[c].rightSurroundingV3 = somev3rightIndentVecs[indentInt + surfaceBlockCount];
+				scr.crossingElements[c].rightSurroundingV3 = surfaceMeshVecs[indentInt + surfaceBlockCount];
 			}
 			
 			if (scr.surfaceObject == null) {
@@ -167,11 +157,11 @@ namespace EasyRoads3Dv3{
 			// Clearing first drops the old triangles, so assigning a smaller vertex array does not
 			// leave indices pointing past its end.
 			surfaceMesh.Clear ();
-			surfaceMesh.vertices = somev3rightIndentVecs.ToArray ();
+			surfaceMesh.vertices = surfaceMeshVecs.ToArray ();
 			// UVs and tangents are zero-filled arrays sized to the vertex count.
-			surfaceMesh.uv = new Vector2[somev3rightIndentVecs.Count];
-			surfaceMesh.tangents = new Vector4[somev3rightIndentVecs.Count];
-			surfaceMesh.triangles = tris2.ToArray ();
+			surfaceMesh.uv = new Vector2[surfaceMeshVecs.Count];
+			surfaceMesh.tangents = new Vector4[surfaceMeshVecs.Count];
+			surfaceMesh.triangles = surfaceTris.ToArray ();
 			
 			surfaceMesh.RecalculateNormals ();
 			surfaceMesh.RecalculateBounds ();
@@ -179,11 +169,11 @@ namespace EasyRoads3Dv3{
 			// though the reference is unchanged.
 			scr.surfaceObject.GetComponent<MeshCollider> ().sharedMesh = null;
 			scr.surfaceObject.GetComponent<MeshCollider> ().sharedMesh = surfaceMesh;
-			scr.surfaceMeshVecs = somev3rightIndentVecs.ToArray ();
+			scr.surfaceMeshVecs = surfaceMeshVecs.ToArray ();
 
 		}
 		
-		public static void OCOCCQCQDD (ref List<Vector3> indentVecs, ref List<Vector3> baseVecs, ref List<bool> doSurroundingTriangle, List<Vector3> vecs, List<int> surfaceVecType, float indent, float surrounding, ERCrossingPrefabs scr) {
+		public static void CreateIndentVecs (ref List<Vector3> indentVecs, ref List<Vector3> baseVecs, ref List<bool> doSurroundingTriangle, List<Vector3> vecs, List<int> surfaceVecType, float indent, float surrounding, ERCrossingPrefabs scr) {
 
 			//create surface
 			
@@ -230,7 +220,7 @@ namespace EasyRoads3Dv3{
 	                currConnectionInt=i;
 	                // i is passed by ref and may be moved forward so the outer loop skips points
 	                // swallowed by a corner.
-	                addPoint= OCOOOOQCQC(ref lastVec4surface, ref lastVec, ref leftIndentVec, ref leftVec, ref i, vecs, surfaceVecType, indent, leftIndentDir, leftIndentVec4Surface);
+	                addPoint= MergeCloseCorner(ref lastVec4surface, ref lastVec, ref leftIndentVec, ref leftVec, ref i, vecs, surfaceVecType, indent, leftIndentDir, leftIndentVec4Surface);
 					rightIndentDir=leftIndentDir;
 					rightIndentVec4Surface=leftIndentVec;
 	                scr.crossingElements[scr.surfaceConnectionInt[currConnectionInt]].leftIndentV3=rightIndentVec4Surface;
@@ -250,7 +240,7 @@ namespace EasyRoads3Dv3{
 		                rightIndentDir=(vecs[i]-vecs[0]).normalized;
 					}
 						
-					// Zero means OCOOOOQCQC did not supply a right point, so one is derived from
+					// Zero means MergeCloseCorner did not supply a right point, so one is derived from
 					// this point.
 					if (lastVec4surface == Vector3.zero) {
 						lastVec = vecs [i];
@@ -259,7 +249,7 @@ namespace EasyRoads3Dv3{
 					
 	                rightVec=lastVec;
 	                rightIndentVec4Surface=lastVec4surface;
-					OCDCQOODCC(ref indentVecs, ref baseVecs, ref doSurroundingTriangle, rightIndentVec4Surface,rightVec);
+					RemoveIndentVecsBehind(ref indentVecs, ref baseVecs, ref doSurroundingTriangle, rightIndentVec4Surface,rightVec);
 
 					try {
 		                scr.crossingElements[scr.surfaceConnectionInt[i]].rightIndentV3=rightIndentVec4Surface;
@@ -309,41 +299,41 @@ namespace EasyRoads3Dv3{
 			}
 		}
 
-		public static bool OCOOOOQCQC (ref Vector3 rightIndentVec, ref Vector3 rightVec, ref Vector3 leftIndentVec, ref Vector3 leftVec, ref int startInt, List<Vector3> vecs, List<int> surfaceVecType, float indent, Vector3 leftIndentDir, Vector3 checkVec) {
+		public static bool MergeCloseCorner (ref Vector3 rightIndentVec, ref Vector3 rightVec, ref Vector3 leftIndentVec, ref Vector3 leftVec, ref int startInt, List<Vector3> vecs, List<int> surfaceVecType, float indent, Vector3 leftIndentDir, Vector3 checkVec) {
 
-			Vector3 tmpRightVec=Vector3.zero;
-			int tmpInt = 0;
+			Vector3 rightNextVec=Vector3.zero;
+			int rightInt = 0;
 			
 			for(int i=startInt;i<vecs.Count;i++) {
 				if(surfaceVecType[i]==2) {
 					rightVec=vecs[i];
 					if(i<vecs.Count-1) {
-						tmpRightVec=vecs[i+1];
+						rightNextVec=vecs[i+1];
 					}else {
-						tmpRightVec=vecs[0];
+						rightNextVec=vecs[0];
 					}
-					tmpInt=i;
+					rightInt=i;
 					break;
 				}
 			}
 			
 			//fallBack if there is not a 2nd rightvech found
-			if(startInt>0 && tmpInt==0) {
+			if(startInt>0 && rightInt==0) {
 				for(int i=0;i<startInt;i++) {
 					if(surfaceVecType[i]==2) {
 						rightVec=vecs[i];
 						if(i<vecs.Count-1) {
-							tmpRightVec=vecs[i+1];
+							rightNextVec=vecs[i+1];
 						}else {
-							tmpRightVec=vecs[0];
+							rightNextVec=vecs[0];
 						}
-						tmpInt=i;
+						rightInt=i;
 						break;
 					}
 				}
 			}
 			
-			Vector3 rightIndentDir=(rightVec-tmpRightVec).normalized;
+			Vector3 rightIndentDir=(rightVec-rightNextVec).normalized;
 			rightIndentVec=rightVec+rightIndentDir*indent;
 			
 			// A zero cross product means the two directions are parallel or opposite, and no
@@ -370,10 +360,10 @@ namespace EasyRoads3Dv3{
 	                    leftIndentVec=rightIndentVec=cp + newdir * rad;
 
 
-	                    if(tmpInt>startInt) {
-	                        // Set one before the target so the caller's i++ lands on tmpInt.
+	                    if(rightInt>startInt) {
+	                        // Set one before the target so the caller's i++ lands on rightInt.
 	                        // Count-1 ends the caller's loop.
-	                        startInt = tmpInt - 1;
+	                        startInt = rightInt - 1;
 	                    } else {
 	                    	startInt = vecs.Count-1;
 	                    }
@@ -389,7 +379,7 @@ namespace EasyRoads3Dv3{
 			}
 		}
 
-		public static void OCDCQOODCC (ref List<Vector3> indentVecs, ref List<Vector3> baseVecs, ref List<bool> doSurroundingTriangle, Vector3 rightVec, Vector3 baseVec) {
+		public static void RemoveIndentVecsBehind (ref List<Vector3> indentVecs, ref List<Vector3> baseVecs, ref List<bool> doSurroundingTriangle, Vector3 rightVec, Vector3 baseVec) {
 
 			// Walks back from the newest inset point, removing points that lie behind the new
 			// right point, and stops at the first one that does not. baseVecs and the ring flags
