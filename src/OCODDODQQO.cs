@@ -29,7 +29,7 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, uc, ud, ue, uf, vectDir;
+            Vector3 v1, vectDir;
             float uvs1;
             int i;
 
@@ -47,7 +47,7 @@ namespace EasyRoads3Dv3
                 newVecs.Add(v1);
                 // uvs1 is the V at the pushed-out point: the source V minus curbDepth / 2.5. Every
                 // later V in this piece is an offset from it.
-                uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+                uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -69,8 +69,8 @@ namespace EasyRoads3Dv3
                 v1 = sourceVecs[3][0] + vectDir * corner.curbDepth;
                 newVecs.Add((sourceVecs[3][0]));
                 // V offsets grow with distance across the sidewalk. With sidewalkWidth1 2,
-                // curbDepth 0.25 and uvs1 5: line 48 gives 4.9, this line 5 - 1.75 / 2.5 = 4.3,
-                // and line 61 gives 5 - 0.8 = 4.2.
+                // curbDepth 0.25 and uvs1 5: the curb step above gives 4.9, this line 5 - 1.75 / 2.5
+                // = 4.3, and the full width below gives 5 - 0.8 = 4.2.
                 uvStart = uvs1 - (corner.sidewalkWidth1 - corner.curbDepth) / uvRatio;
                 newUVs.Add(new Vector2(corner.sidewalkUVs[2], uvStart));
 
@@ -221,7 +221,7 @@ namespace EasyRoads3Dv3
                 v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
                 newVecs.Add(v1);
                 newVecs.Add(v1);
-                uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+                uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -388,14 +388,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, uc, ud, ue, uf, vectDir;
+            Vector3 v1, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             // U values are counted back from the end of corner.sidewalkUVs, and indices 0 to 2 are
             // also read, so the list needs at least four entries. Count - 4 is the furthest back
             // this method reaches.
@@ -419,7 +419,7 @@ namespace EasyRoads3Dv3
             // The top copy takes V measured from its own source point. The side copy is set from
             // uvs1 so it lines up with the other side-strip values; with beveledDepth 0.1 that is
             // uvs1 - 0.04.
-            uvStart = OODCQDQQCC(sourceVecs[2][0], v1, uvRatio, sourceUVs[2][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[2][0], v1, uvRatio, sourceUVs[2][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[corner.sidewalkUVs.Count - 3], uvStart));
             uvStart = uvs1 - corner.beveledDepth / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[corner.sidewalkUVs.Count - 3], uvStart));
@@ -436,7 +436,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[5][0] + vectDir * (corner.curbDepth - corner.beveledDepth);
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[5][0], v1, uvRatio, sourceUVs[5][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[5][0], v1, uvRatio, sourceUVs[5][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[2], uvStart));
             uvStart = uvs1 - (corner.sidewalkWidth1 - corner.beveledDepth) / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[corner.sidewalkUVs.Count - 3], uvStart));
@@ -445,7 +445,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[6][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[6][0], v1, uvRatio, sourceUVs[6][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[6][0], v1, uvRatio, sourceUVs[6][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[1], uvStart));
             uvStart = uvs1 - corner.sidewalkWidth1 / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[corner.sidewalkUVs.Count - 2], uvStart));
@@ -454,7 +454,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[7][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[7][0], v1, uvRatio, sourceUVs[7][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[7][0], v1, uvRatio, sourceUVs[7][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvStart));
             uvStart = uvs1 - corner.sidewalkWidth1 / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[corner.sidewalkUVs.Count - 1], uvStart));
@@ -599,8 +599,8 @@ namespace EasyRoads3Dv3
                 triList[triArrayElement].Add(i + 6);
                 triList[triArrayElement].Add(i + 7);
             }
-            // newVecs is not changed after line 391, so adding the debug copy after the triangles
-            // gives the same data as in the other variants.
+            // newVecs is not changed once it is added to vecs, so adding the debug copy after the
+            // triangles gives the same data as in the other variants.
             if (scr != null)
                 scr.debugVecs.AddRange(newVecs);
         }
@@ -619,14 +619,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, uc, ud, ue, uf, vectDir;
+            Vector3 v1, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -771,14 +771,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, uc, ud, ue, uf, vectDir;
+            Vector3 v1, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -786,7 +786,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[1][0] + vectDir * (corner.curbDepth - corner.beveledDepth);
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[1][0], v1, uvRatio, sourceUVs[1][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[1][0], v1, uvRatio, sourceUVs[1][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[1], uvStart));
             uvStart = uvs1 - corner.beveledDepth / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[1], uvStart));
@@ -803,7 +803,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[4][0] + vectDir * (corner.curbDepth - corner.beveledDepth);
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[4][0], v1, uvRatio, sourceUVs[4][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[4][0], v1, uvRatio, sourceUVs[4][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[4], uvStart));
             // Side V for the bevel point on list 4: uvs1 - (sidewalkWidth1 - beveledDepth) / 2.5.
             // For example, 5 - (2 - 0.1) / 2.5 = 4.24.
@@ -928,14 +928,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, v2, v3, ua, ub, uc, ud, vectDir;
+            Vector3 v1, v2, v3, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -1031,7 +1031,7 @@ namespace EasyRoads3Dv3
             float uvStart, uvStart2;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, v2, v3, uc, ud, ue, uf, vectDir;
+            Vector3 v1, v2, v3, vectDir;
             int sourceBank = 0;
             float uvs1, vertSlope;
             int returnCount;
@@ -1056,8 +1056,8 @@ namespace EasyRoads3Dv3
                 v3 = v1 + vectDir * corner.curbDepth;
                 newVecs.Add(v3);
                 newVecs.Add(v3);
-                if (startEnd == 0) uvs1 = OODCQDQQCC(v1, v3, uvRatio, sourceUVs[0][0].y, -1);
-                else uvs1 = OODCQDQQCC(v1, v3, uvRatio, sourceUVs[0][sourceVecs[0].Count - 1].y, 1);
+                if (startEnd == 0) uvs1 = MoveUVByDistance(v1, v3, uvRatio, sourceUVs[0][0].y, -1);
+                else uvs1 = MoveUVByDistance(v1, v3, uvRatio, sourceUVs[0][sourceVecs[0].Count - 1].y, 1);
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             
@@ -1239,7 +1239,7 @@ namespace EasyRoads3Dv3
                     sourceBank = 1;
                 }
                 vertSlope = v1.y;
-                // Height of list 1 over list 0 at the chosen end. The last pair at line 1213 is
+                // Height of list 1 over list 0 at the chosen end. The last pair of list-4 points is
                 // lowered by this amount instead of being set to zero. With list 1 at 0.2 and list
                 // 0 at 0, that pair ends 0.2 below the pushed-out list-4 point.
                 if(startEnd == 0) elev = sourceVecs[1][0].y - sourceVecs[0][0].y;
@@ -1253,8 +1253,8 @@ namespace EasyRoads3Dv3
                 // growing along the path. For curbDepth 0.25 and a source V of 3 this gives 2.9 at
                 // the start and 3.1 at the end. sourceUVs[0] is indexed with sourceVecs[0].Count -
                 // 1, so both lists need the same length.
-                if (startEnd == 0) uvStart = OODCQDQQCC(v1, v3, uvRatio, sourceUVs[0][0].y, -1);
-                else uvStart = OODCQDQQCC(v1, v3, uvRatio, sourceUVs[0][sourceVecs[0].Count - 1].y, 1);
+                if (startEnd == 0) uvStart = MoveUVByDistance(v1, v3, uvRatio, sourceUVs[0][0].y, -1);
+                else uvStart = MoveUVByDistance(v1, v3, uvRatio, sourceUVs[0][sourceVecs[0].Count - 1].y, 1);
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvStart));
                 newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvStart));
             
@@ -1442,14 +1442,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, uc, ud, ue, uf, vectDir;
+            Vector3 v1, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -1464,7 +1464,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[2][0] + vectDir * (corner.curbDepth - corner.beveledDepth);
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[2][0], v1, uvRatio, sourceUVs[2][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[2][0], v1, uvRatio, sourceUVs[2][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[2], uvStart));
             uvStart = uvs1 - corner.beveledDepth / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[2], uvStart));
@@ -1627,14 +1627,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, uc, ud, ue, uf, vectDir;
+            Vector3 v1, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -1642,7 +1642,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[1][0] + vectDir * (corner.curbDepth - corner.beveledDepth);
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[1][0], v1, uvRatio, sourceUVs[1][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[1][0], v1, uvRatio, sourceUVs[1][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[1], uvStart));
             uvStart = uvs1 - corner.beveledDepth / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[1], uvStart));
@@ -1767,14 +1767,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, ua, ub, uc, ud, ue, uf, vectDir;
+            Vector3 v1, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -1782,7 +1782,7 @@ namespace EasyRoads3Dv3
             v1 = sourceVecs[1][0] + vectDir * (corner.curbDepth - corner.beveledDepth);
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvStart = OODCQDQQCC(sourceVecs[1][0], v1, uvRatio, sourceUVs[1][0].y, -1);
+            uvStart = MoveUVByDistance(sourceVecs[1][0], v1, uvRatio, sourceUVs[1][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[1], uvStart));
             uvStart = uvs1 - corner.beveledDepth / uvRatio;
             newUVs.Add(new Vector2(corner.sidewalkUVs[1], uvStart));
@@ -1903,14 +1903,14 @@ namespace EasyRoads3Dv3
             float uvStart;
             List<Vector3> newVecs = new List<Vector3>();
             List<Vector2> newUVs = new List<Vector2>();
-            Vector3 v1, v2, v3, ua, ub, uc, ud, vectDir;
+            Vector3 v1, v2, v3, vectDir;
             float uvs1;
 
             vectDir = (sourceVecs[0][0] - sourceVecs[0][1]).normalized;
             v1 = sourceVecs[0][0] + vectDir * corner.curbDepth;
             newVecs.Add(v1);
             newVecs.Add(v1);
-            uvs1 = OODCQDQQCC(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
+            uvs1 = MoveUVByDistance(sourceVecs[0][0], v1, uvRatio, sourceUVs[0][0].y, -1);
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
             newUVs.Add(new Vector2(corner.sidewalkUVs[0], uvs1));
 
@@ -1989,7 +1989,7 @@ namespace EasyRoads3Dv3
         /// -1 it returns 3 - 0.2 = 2.8; dir 1 would give 3.2. Only the straight-line distance
         /// counts, so swapping v1 and v2 gives the same result.
         /// </summary>
-        public static float OODCQDQQCC(Vector3 v1, Vector3 v2, float uvRatio, float startUV, float dir)
+        public static float MoveUVByDistance(Vector3 v1, Vector3 v2, float uvRatio, float startUV, float dir)
         {
             // Distance is never negative, so dir alone sets the sign of the step; equal points
             // return startUV unchanged.
