@@ -33,7 +33,6 @@ namespace EasyRoads3Dv3
             // Each cross-section holds pCount vertices, so vertex i of section t sits at t *
             // pCount + i, and adding pCount moves to the same vertex on the next section.
             int pCount = 3;
-            int votiCount = 0;
             int offset = 1;
             for (int t = 0; t < mainCount - offset; t += offset)
             {
@@ -56,8 +55,6 @@ namespace EasyRoads3Dv3
                         fullTris.Add((t + offset) * pCount + i);
                         fullTris.Add((t + offset) * pCount + i + 1);
                         fullTris.Add(t * pCount + i);
-
-                        votiCount += 3 * 2;
                     }
                 }
                 // left corner
@@ -146,8 +143,8 @@ namespace EasyRoads3Dv3
         /// </summary>
         public static void BuildConnections(List<ERRoundaboutElement> connections, List<Vector3> meshVecs, int vecCount, ref List<Vector3> connectionVecs, ref List<Vector2> connectionUVs, ref List<int> connectionTris, ref List<List<int>> triList, ref List<Material> materialList)
         {
-            Vector3 middlePos = Vector3.zero, firstPos, tangent, middleBlendPosLeft = middlePos, middleBlendPosRight = middlePos;
-            tangent = middleBlendPosRight = middleBlendPosLeft = firstPos = middlePos;
+            Vector3 middlePos = Vector3.zero, firstPos, leftFirstPos, middleBlendPosLeft = middlePos, middleBlendPosRight = middlePos;
+            leftFirstPos = middleBlendPosRight = middleBlendPosLeft = firstPos = middlePos;
             Vector3 midRight;
             float blendDistance = 0;
             int matCount = 0;
@@ -175,9 +172,9 @@ namespace EasyRoads3Dv3
                     {
                         middleBlendPosRight = connections[g].rightOuterSegments[connections[g].rightOuterSegments.Count - 1];
                         middleBlendPosLeft = connections[g].leftOuterSegments[connections[g].leftOuterSegments.Count - 1];
-                        tangent = connections[g].leftOuterSegments[0];
+                        leftFirstPos = connections[g].leftOuterSegments[0];
                         firstPos = connections[g].rightOuterSegments[0];
-                        midRight = ClosestPointOnSegment(tangent, firstPos, middleBlendPosLeft);
+                        midRight = ClosestPointOnSegment(leftFirstPos, firstPos, middleBlendPosLeft);
                         blendDistance = Vector3.Distance(middleBlendPosLeft, midRight);
                     }
                     bool found = false;
@@ -249,8 +246,7 @@ namespace EasyRoads3Dv3
                         }
                     }
 
-                    Vector3 centerVec = new Vector3();
-                    centerVec = Vector3.Lerp(connections[g].rightOuterSegments[connections[g].rightOuterSegments.Count - 1], connections[g].leftOuterSegments[connections[g].leftOuterSegments.Count - 1], 0.5f);
+                    Vector3 centerVec = Vector3.Lerp(connections[g].rightOuterSegments[connections[g].rightOuterSegments.Count - 1], connections[g].leftOuterSegments[connections[g].leftOuterSegments.Count - 1], 0.5f);
                     // The reversed order makes the road profile run from the first index to the
                     // last across the joining road.
                     connectionVecInts.Reverse();
@@ -293,11 +289,6 @@ namespace EasyRoads3Dv3
             Vector3 middlePoint = Vector3.Lerp(tempV3, tempV3Two, .5f);
             float middlePointDis = Vector3.Distance(tempV3, middlePoint);
             float disTotal;
-            int currPos = 0;
-            while (currPos < connectionVecInts.Count - 1)
-            {
-                currPos++;
-            }
             disTotal = 0;
             Vector2 newpos = Vector2.zero;
             for (int i = 0; i < connectionVecInts.Count; i++)
@@ -343,7 +334,6 @@ namespace EasyRoads3Dv3
         public static bool PointInPolygon(int nvert, List<Vector2> vert, float testx, float testy)
         {
             int i, j;
-            int c = 0;
             bool retval = false;
             for (i = 0, j = nvert - 1; i < nvert; j = i++)
             {
@@ -361,7 +351,6 @@ namespace EasyRoads3Dv3
         public static bool PointInPolygon(int nvert, List<float> vertx, List<float> verty, float testx, float testy)
         {
             int i, j;
-            int c = 0;
             bool retval = false;
             for (i = 0, j = nvert - 1; i < nvert; j = i++)
             {
