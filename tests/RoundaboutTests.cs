@@ -83,7 +83,7 @@ namespace EasyRoads3Dv3
             Assert.Equal(43, meshVecs.Count);
             Assert.Equal(ringArea, Checks.AssertFacingUp(meshVecs, tris), 2);
             // The fans open on the ring's outer edge at the corners only: no triangle joins the two outer
-            // vertices of a gap step any more.
+            // vertices of a gap step.
             foreach (int t in new[] { 0, 2, 7, 8 })
             {
                 for (int f = 0; f < tris.Count; f += 3)
